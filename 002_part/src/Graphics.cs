@@ -60,7 +60,9 @@ public class Graphics
         startXfacePlayer();
 
         _client = new ServerClient();
-        _client.connect();
+        // WaitForInputIdle may return before the player listens (it does under Mono), so connect is retried for about 5 s.
+        for (int i = 0; i < 50 && !_client.connect(); i++)
+            System.Threading.Thread.Sleep(100);
         checkState();
     }
     
@@ -207,6 +209,8 @@ public class Graphics
     public delegate void makeHeadTalkDelegate(String script);
     public void makeHeadTalk(string script)
     {
+        _client.sendScript(script);
+        _client.resumePlayBack();
     }
 
     /// <summary>
