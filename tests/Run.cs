@@ -23,12 +23,7 @@ public class Run : Folder
 
     public void Start()
     {
-        Call("initializeComponent");
-    }
-
-    public void Call(string method)
-    {
-        typeof(Graphics).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(Graphics, null);
+        typeof(Graphics).GetMethod("initializeComponent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Graphics, null);
     }
 
     public T Field<T>(string name)
