@@ -1,8 +1,6 @@
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
-using DataAccess.DataRows;
-using DataAccess.TableAdapters;
 using Xunit;
 
 public class ExitTests
@@ -36,14 +34,12 @@ public class ExitTests
         using (new Run())
         {
             StartAndExit(6);
-            CurrentStateDataRow state = new CurrentStateTableAdapter().FillByAll();
-            Assert.Equal(new[] { 1, 0, 3 }, new[] { state.InProgress, state.RunStartupScript, state.CurrentMessageID });
+            Assert.Equal(new[] { 1, 0, 3 }, Run.State());
 
             File.Delete("XfacePlayer.log");
-            new CurrentStateTableAdapter().InsertCurrentState(1, 0, 16);
+            Run.Resume(16);
             StartAndExit(2);
-            state = new CurrentStateTableAdapter().FillByAll();
-            Assert.Equal(new[] { 0, 0, 16 }, new[] { state.InProgress, state.RunStartupScript, state.CurrentMessageID });
+            Assert.Equal(new[] { 0, 0, 16 }, Run.State());
         }
     }
 }

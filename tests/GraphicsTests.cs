@@ -10,17 +10,6 @@ public class GraphicsTests
 {
     private const string Menu = "Enter a glucose reading|Enter today's steps|Change my physician's number|Goodbye";
 
-    private static int[] State()
-    {
-        CurrentStateDataRow state = new CurrentStateTableAdapter().FillByAll();
-        return new[] { state.InProgress, state.RunStartupScript, state.CurrentMessageID };
-    }
-
-    private static void Resume(int messageID)
-    {
-        new CurrentStateTableAdapter().InsertCurrentState(1, 0, messageID);
-    }
-
     [Fact]
     public void FirstStartPlaysTheStartupScriptAfterEndingALeftoverPlayer()
     {
@@ -37,7 +26,7 @@ public class GraphicsTests
             }, run.Tasks.Take(2));
             Assert.Equal(new[] { "Welcome, Pat.", "Press Continue when you are ready." }, run.Spoken.Skip(1));
             Assert.Equal("Press Continue when you are ready.", run.Caption.Text);
-            Assert.Equal(new[] { 1, 0, 2 }, State());
+            Assert.Equal(new[] { 1, 0, 2 }, Run.State());
         }
     }
 
@@ -52,7 +41,7 @@ public class GraphicsTests
         }
         using (Run run = new Run())
         {
-            Resume(15);
+            Run.Resume(15);
             run.Start();
             Assert.Equal(new[] { "Please enter your physician's phone number." }, run.Spoken);
             Assert.NotNull(run.Input.Controls["PHYSICIAN_NUMBER_INPUT"]);
@@ -71,7 +60,7 @@ public class GraphicsTests
 
             run.Choose("Goodbye");
             Assert.Equal("Goodbye, Pat. See you tomorrow.", run.Spoken.Last());
-            Assert.Equal(new[] { 0, 0, 16 }, State());
+            Assert.Equal(new[] { 0, 0, 16 }, Run.State());
         }
     }
 
@@ -84,7 +73,7 @@ public class GraphicsTests
             glucose.InsertGlucose(80, "2026-12-01", "07:45");
             glucose.InsertGlucose(120, "2026-12-02", "08:00");
             glucose.InsertGlucose(130, "2026-12-03", "08:00");
-            Resume(9);
+            Run.Resume(9);
             run.Start();
 
             run.Enter("GLUCOSE_NUMBER_INPUT", "high");
@@ -110,7 +99,7 @@ public class GraphicsTests
     {
         using (Run run = new Run())
         {
-            Resume(12);
+            Run.Resume(12);
             run.Start();
             Assert.Equal(new[] { "How many steps did you take today, Pat?" }, run.Spoken);
 
@@ -133,7 +122,7 @@ public class GraphicsTests
         using (Run run = new Run())
         {
             ConfigurationTableAdapter settings = new ConfigurationTableAdapter();
-            Resume(3);
+            Run.Resume(3);
             run.Start();
 
             run.Menu("Configuration", "Change Physician's #").PerformClick();
@@ -157,7 +146,7 @@ public class GraphicsTests
     {
         using (Run run = new Run())
         {
-            Resume(3);
+            Run.Resume(3);
             run.Start();
             MenuItem captions = run.Menu("View", "Hide Captions");
             captions.PerformClick();

@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using DataAccess.DataRows;
+using DataAccess.TableAdapters;
 
 /// <summary>
 /// The program in a Folder with the stand-in player beside its database, started through the
@@ -69,6 +71,19 @@ public class Run : Folder
     public MenuItem Menu(string menu, string item)
     {
         return Form.Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == menu).MenuItems.Cast<MenuItem>().Single(m => m.Text == item);
+    }
+
+    /// <summary>The saved state as (INPROGRESS, RUN_STARTUP_SCRIPT, CURRENT_MESSAGE_ID).</summary>
+    public static int[] State()
+    {
+        CurrentStateDataRow state = new CurrentStateTableAdapter().FillByAll();
+        return new[] { state.InProgress, state.RunStartupScript, state.CurrentMessageID };
+    }
+
+    /// <summary>Saves the state with which the next start resumes at the message.</summary>
+    public static void Resume(int messageID)
+    {
+        new CurrentStateTableAdapter().InsertCurrentState(1, 0, messageID);
     }
 
     public static Process[] Players()
