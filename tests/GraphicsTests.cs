@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
@@ -127,6 +128,9 @@ public class GraphicsTests
 
             run.Menu("Configuration", "Change Physician's #").PerformClick();
             Assert.Equal("Please enter your physician's phone number.", run.Spoken.Last());
+            run.Enter("PHYSICIAN_NUMBER_INPUT", "");
+            Assert.Equal("555-0100", settings.FillByKey("PHYSICIAN_NUMBER").Value);
+            Assert.NotNull(run.Input.Controls["PHYSICIAN_NUMBER_INPUT"]);
             run.Enter("PHYSICIAN_NUMBER_INPUT", "555-0111");
             Assert.Equal("555-0111", settings.FillByKey("PHYSICIAN_NUMBER").Value);
             Assert.Equal("Press Continue when you are ready.", run.Spoken.Last());
@@ -146,7 +150,7 @@ public class GraphicsTests
     {
         using (Run run = new Run())
         {
-            Run.Resume(3);
+            Run.Resume(2);
             run.Start();
             MenuItem captions = run.Menu("View", "Hide Captions");
             captions.PerformClick();
@@ -160,8 +164,12 @@ public class GraphicsTests
             input.PerformClick();
             Assert.Equal(new object[] { "Hide Input", true, true }, new object[] { input.Text, run.Input.Visible, run.Input.Controls[0].Visible });
 
+            List<string> shown = new List<string>();
+            run.Caption.TextChanged += (sender, e) => shown.Add(run.Caption.Text);
             run.Menu("Configuration", "Play Intro Script").PerformClick();
-            Assert.Equal(new[] { "Hello Pat, I am your health coach. I will help you keep track of your glucose and your steps.", "Press Continue when you are ready." }, run.Spoken.Skip(1));
+            Assert.Equal(new[] { "Hello Pat, I am your health coach. I will help you keep track of your glucose and your steps.", "Welcome, Pat.", "Press Continue when you are ready." }, run.Spoken.Skip(2));
+            Assert.Equal(run.Spoken.Skip(2), shown);
+            run.Click("Continue");
             Assert.Equal(Menu, string.Join("|", run.Options));
         }
     }

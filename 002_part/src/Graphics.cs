@@ -641,8 +641,7 @@ public class Graphics
 
     /// <summary>
     /// This speaks the first message of the Entry 10 group, then reloads the message stored in the
-    /// current state and continues from there. The caption for that stored message is shown without
-    /// the patient-name substitution.
+    /// current state and continues from there.
     /// </summary>
     public void playIntroScript()
     {
@@ -660,9 +659,9 @@ public class Graphics
         _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), messageOne.Script.Replace("(PATIENT)", _patientName));
         CurrentStateTableAdapter currentStateTA = new CurrentStateTableAdapter();
         _currentMessage = messageTA.FillByID(currentStateTA.FillByAll().CurrentMessageID);
-        _textBox.Text = _currentMessage.Text;
+        _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
         _mainForm.Refresh();
-        _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script);
+        _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
         loadNextScene();
     }
 
@@ -850,9 +849,8 @@ public class Graphics
             if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox))
             {
                 string input = ((TextBox)_manualInputPanel.Controls[i]).Text;
-                // TextBox.Text does not return null, so any text, even empty text, is saved as the
-                // number.
-                if (input != null)
+                // An empty entry saves nothing and the scene stays.
+                if (input.CompareTo("") != 0)
                 {
                     ConfigurationTableAdapter configTA = new ConfigurationTableAdapter();
                     configTA.UpdateConfigurationByKey("PHYSICIAN_NUMBER", input);
