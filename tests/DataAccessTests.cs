@@ -116,6 +116,9 @@ public class DataAccessTests
             ConfigurationTableAdapter settings = new ConfigurationTableAdapter();
             Assert.Null(settings.FillByKey("NONE"));
             Assert.Null(new MessageLinkTableAdapter().FillByParent(16));
+            Assert.Null(new GlucoseTableAdapter().FillByID(1));
+            Assert.Null(new MessageTableAdapter().FillByID(99));
+            Assert.Null(new GroupControlTableAdapter().FillByID(99));
             Assert.Throws<Exception>(() => settings.UpdateConfigurationByKey("NONE", "1"));
             Assert.Throws<Exception>(() => settings.UpdateConfigurationById(99, "NONE", "1"));
             Assert.Throws<Exception>(() => settings.DeleteConfigurationByKey("NONE"));

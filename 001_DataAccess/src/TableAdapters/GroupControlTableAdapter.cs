@@ -57,7 +57,7 @@ namespace DataAccess.TableAdapters
                 conn.Close();
             }
 
-            if(success == false)
+            if(success == false || retval.Rows.Count == 0)
             {
                 return null;
             }

@@ -56,7 +56,7 @@ namespace DataAccess.TableAdapters
                 conn.Close();
             }
 
-            if(success == false)
+            if(success == false || retval.Rows.Count == 0)
             {
                 return null;
             }
