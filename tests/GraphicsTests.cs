@@ -142,6 +142,12 @@ public class GraphicsTests
             Assert.Equal("555-0222", settings.FillByKey("PHYSICIAN_NUMBER").Value);
             Assert.Equal(spoken, run.Spoken.Length);
             Assert.Equal(Menu, string.Join("|", run.Options));
+
+            Folder.Scalar("UPDATE MESSAGE_LINK SET CHILD = 3 WHERE PARENT = 15");
+            run.Choose("Change my physician's number");
+            run.Enter("PHYSICIAN_NUMBER_INPUT", "555-0333");
+            Assert.Equal("555-0333", settings.FillByKey("PHYSICIAN_NUMBER").Value);
+            Assert.NotNull(run.Input.Controls["GLUCOSE_NUMBER_INPUT"]);
         }
     }
 

@@ -299,7 +299,8 @@ public class Graphics
     /// </summary>
     public void loadNextScene()
     {
-        _manualInputPanel.Controls.Clear();
+        while (_manualInputPanel.Controls.Count > 0)
+            _manualInputPanel.Controls[0].Dispose();
         MessageLinkTableAdapter messageLinkTA = new MessageLinkTableAdapter();
         MessageLinkDataRow messageLink = messageLinkTA.FillByParent(_currentMessage.ID);
 
@@ -392,7 +393,8 @@ public class Graphics
     /// </summary>
     public void loadContinuedMessage()
     {
-        _manualInputPanel.Controls.Clear();
+        while (_manualInputPanel.Controls.Count > 0)
+            _manualInputPanel.Controls[0].Dispose();
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataRow groupControl = groupControlTA.FillByID(_currentMessage.GroupID);
 
@@ -645,7 +647,8 @@ public class Graphics
     /// </summary>
     public void playIntroScript()
     {
-        _manualInputPanel.Controls.Clear();
+        while (_manualInputPanel.Controls.Count > 0)
+            _manualInputPanel.Controls[0].Dispose();
 
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataTable groupControl = groupControlTA.FillByEntry(10);
@@ -773,7 +776,8 @@ public class Graphics
                     _currentMessage = messageTA.FillByID(int.Parse(((Button) sender).Name));
                 }
 
-                _manualInputPanel.Controls.Clear();
+                while (_manualInputPanel.Controls.Count > 0)
+                    _manualInputPanel.Controls[0].Dispose();
                 MessageLinkTableAdapter messageLinkTableAdapter = new MessageLinkTableAdapter();
                 MessageLinkDataRow messageLink = messageLinkTableAdapter.FillByParent(_currentMessage.ID);
 
@@ -864,6 +868,7 @@ public class Graphics
                         _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
                     }
                     loadNextScene();
+                    return;
                 }
             }
         }
@@ -921,7 +926,8 @@ public class Graphics
 
     public void askForPhysicianNumber()
     {
-        _manualInputPanel.Controls.Clear();
+        while (_manualInputPanel.Controls.Count > 0)
+            _manualInputPanel.Controls[0].Dispose();
 
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataTable groupControl = groupControlTA.FillByEntry(11);
