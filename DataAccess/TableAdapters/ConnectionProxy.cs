@@ -13,7 +13,7 @@ namespace DataAccess.TableAdapters
             // Path is built from the current working directory, so changing that directory changes
             // which file is used.
             string dbPath = Directory.GetCurrentDirectory() + "\\TalkingHeadDatabase.s3db";
-            dbPath = "Data Source=" + dbPath + ";TF8Encoding=True;Version=3;";
+            dbPath = "Data Source=" + dbPath + ";UTF8Encoding=True;Version=3;";
             return new SQLiteConnection(dbPath);
         }
     }
