@@ -148,9 +148,8 @@ public class Graphics
     
     private void killOtherXfaceProcesses()
     {
-        for (int i = 0; i < Process.GetProcesses().Length; i++)
+        foreach (Process p in Process.GetProcesses())
         {
-            Process p = Process.GetProcesses()[i];
             if (p.ProcessName.CompareTo("XfacePlayer") == 0)
             {
                 p.Kill();
@@ -246,7 +245,7 @@ public class Graphics
                 // Random.Next(n) returns 0 to n-1. If a group has no messages it returns 0, and
                 // Rows[0] then throws.
                 int rand = new Random().Next(messages.Rows.Count);
-                _currentMessage = (MessageDataRow)messages.Rows[rand];
+                _currentMessage = messages[rand];
 
                 _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
                 _mainForm.Refresh();
@@ -266,7 +265,7 @@ public class Graphics
                 MessageTableAdapter messageTA = new MessageTableAdapter();
                 MessageDataTable messages = messageTA.FillByGroupID(groupControl.ID);
                 int rand = new Random().Next(messages.Rows.Count);
-                _currentMessage = (MessageDataRow)messages.Rows[rand];
+                _currentMessage = messages[rand];
 
                 _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
                 _mainForm.Refresh();
@@ -317,7 +316,7 @@ public class Graphics
         if (groupControl.Entry == 0)
         {
             int rand = new Random().Next(messages.Rows.Count);
-            _currentMessage = (MessageDataRow)messages.Rows[rand];
+            _currentMessage = messages[rand];
             _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
             _mainForm.Refresh();
             _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
@@ -327,7 +326,7 @@ public class Graphics
         else if (groupControl.Entry == 1)
         {
             int rand = new Random().Next(messages.Rows.Count);
-            _currentMessage = (MessageDataRow)messages.Rows[rand];
+            _currentMessage = messages[rand];
             _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
                 _mainForm.Refresh();
             _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
@@ -344,7 +343,7 @@ public class Graphics
         else if (groupControl.Entry == 3)
         {
             int rand = new Random().Next(messages.Rows.Count);
-            _currentMessage = (MessageDataRow)messages.Rows[rand];
+            _currentMessage = messages[rand];
             _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
             _mainForm.Refresh();
             _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
@@ -360,7 +359,7 @@ public class Graphics
         else if (groupControl.Entry == 5)
         {
             int rand = new Random().Next(messages.Rows.Count);
-            _currentMessage = (MessageDataRow)messages.Rows[rand];
+            _currentMessage = messages[rand];
 
             _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
             _mainForm.Refresh();
@@ -377,7 +376,7 @@ public class Graphics
         else if (groupControl.Entry == 11)
         {
             int rand = new Random().Next(messages.Rows.Count);
-            _currentMessage = (MessageDataRow)messages.Rows[rand];
+            _currentMessage = messages[rand];
             _textBox.Text = _currentMessage.Text.Replace("(PATIENT)", _patientName);
             _mainForm.Refresh();
             _mainForm.Invoke(new makeHeadTalkDelegate(makeHeadTalk), _currentMessage.Script.Replace("(PATIENT)", _patientName));
@@ -496,8 +495,8 @@ public class Graphics
     {
         int totalHeightFromPrevControls = 0;
 
-        MessageDataRow rowOne = (MessageDataRow)glucoseMessages.Rows[0];
-        _currentMessage = (MessageDataRow)glucoseMessages.Rows[1];
+        MessageDataRow rowOne = glucoseMessages[0];
+        _currentMessage = glucoseMessages[1];
 
         //INITIALIZE CONTROLS
         TextBox timeText = new TextBox();
@@ -603,13 +602,13 @@ public class Graphics
         for (int i = 0; i < messageDataTable.Rows.Count; i++)
         {
             RadioButton rButton = new RadioButton();
-            rButton.Text = ((MessageDataRow)messageDataTable.Rows[i]).Text;
+            rButton.Text = messageDataTable[i].Text;
             // Each radio button's name is its message ID. submitButtonEvent reads it back to
             // choose the next scene.
-            rButton.Name = ((MessageDataRow)messageDataTable.Rows[i]).ID.ToString();
+            rButton.Name = messageDataTable[i].ID.ToString();
             // The panel height minus 75 is split evenly among the options, leaving room for the
             // submit button. For example, a height of 475 with 4 options gives 100 pixels each.
-            rButton.Size = new Size(_manualInputPanel.Width, (int)((double)(_manualInputPanel.Height-75) / (double)messageDataTable.Rows.Count));
+            rButton.Size = new Size(_manualInputPanel.Width, (int)((double)(_manualInputPanel.Height-75) / messageDataTable.Rows.Count));
             rButton.Font = new Font("Times New Roman", 12);
             rButton.BackColor = Color.White;
             rButton.Location = new Point(x, y);
@@ -655,7 +654,7 @@ public class Graphics
 
         MessageTableAdapter messageTA = new MessageTableAdapter();
         MessageDataTable messages = messageTA.FillByGroupID(groupControl[0].ID);
-        MessageDataRow messageOne = (MessageDataRow)messages.Rows[0];
+        MessageDataRow messageOne = messages[0];
 
         _textBox.Text = messageOne.Text.Replace("(PATIENT)", _patientName);
         _mainForm.Refresh();
@@ -708,7 +707,7 @@ public class Graphics
 
         for (int i = 0; i < _manualInputPanel.Controls.Count; i++)
         {
-            if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox) && ((TextBox) _manualInputPanel.Controls[i]).Name.CompareTo("GLUCOSE_NUMBER_INPUT") == 0)
+            if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox) && _manualInputPanel.Controls[i].Name.CompareTo("GLUCOSE_NUMBER_INPUT") == 0)
                 glucoseReading = (TextBox) _manualInputPanel.Controls[i];
             else if(_manualInputPanel.Controls[i].GetType() == typeof(DateTimePicker))
                 time = (DateTimePicker) _manualInputPanel.Controls[i];
@@ -772,26 +771,24 @@ public class Graphics
                 // linked group is followed instead of row 1's.
                 if (message.CompareTo("") != 0)
                 {
-                    MessageTableAdapter messageTA = new MessageTableAdapter();
-                    _currentMessage = messageTA.FillByID(int.Parse(((Button) sender).Name));
+                    _currentMessage = new MessageTableAdapter().FillByID(int.Parse(((Button) sender).Name));
                 }
 
                 while (_manualInputPanel.Controls.Count > 0)
                     _manualInputPanel.Controls[0].Dispose();
-                MessageLinkTableAdapter messageLinkTableAdapter = new MessageLinkTableAdapter();
-                MessageLinkDataRow messageLink = messageLinkTableAdapter.FillByParent(_currentMessage.ID);
+                MessageLinkDataRow messageLink = messageLinkTA.FillByParent(_currentMessage.ID);
 
                 GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
                 GroupControlDataRow groupControl = groupControlTA.FillByID(messageLink.Child);
 
-                MessageTableAdapter messageTA2 = new MessageTableAdapter();
-                MessageDataTable messages = messageTA2.FillByGroupID(groupControl.ID);
+                MessageTableAdapter messageTA = new MessageTableAdapter();
+                MessageDataTable messages = messageTA.FillByGroupID(groupControl.ID);
 
                 CurrentStateTableAdapter currentStateTA = new CurrentStateTableAdapter();
                 currentStateTA.InsertCurrentState(1, 0, _currentMessage.ID);
 
                 int rand = new Random().Next(messages.Rows.Count);
-                _currentMessage = (MessageDataRow) messages.Rows[rand];
+                _currentMessage = messages[rand];
                 // (TIMES) is replaced by the collected times, for example "12:30 08:15 ". If there
                 // are none it becomes empty.
                 _textBox.Text = _currentMessage.Text.Replace("(TIMES)", message);
@@ -812,10 +809,10 @@ public class Graphics
     {
         for (int i = 0; i < _manualInputPanel.Controls.Count; i++)
         {
-            if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox) && ((TextBox) _manualInputPanel.Controls[i]).Name.CompareTo("PEDOMETER_INPUT") == 0)
+            if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox) && _manualInputPanel.Controls[i].Name.CompareTo("PEDOMETER_INPUT") == 0)
             {
                 int input;
-                if (int.TryParse(((TextBox) _manualInputPanel.Controls[i]).Text, out input))
+                if (int.TryParse(_manualInputPanel.Controls[i].Text, out input))
                 {
                     ExerciseTableAdapter exerciseTA = new ExerciseTableAdapter();
                     exerciseTA.InsertExercise(input);
@@ -833,13 +830,13 @@ public class Graphics
 
                     MessageDataTable messages = messageTA.FillByGroupID(groupControl.ID);
                     int rand = new Random().Next(messages.Rows.Count);
-                    _currentMessage = (MessageDataRow) messages.Rows[rand];
+                    _currentMessage = messages[rand];
                     loadContinuedMessage();
                     return;
                 }
                 else
                 {
-                    ((TextBox) _manualInputPanel.Controls[i]).Text = string.Empty;
+                    _manualInputPanel.Controls[i].Text = string.Empty;
                     return;
                 }
             }
@@ -852,7 +849,7 @@ public class Graphics
         {
             if (_manualInputPanel.Controls[i].GetType() == typeof (TextBox))
             {
-                string input = ((TextBox)_manualInputPanel.Controls[i]).Text;
+                string input = _manualInputPanel.Controls[i].Text;
                 // An empty entry saves nothing and the scene stays.
                 if (input.CompareTo("") != 0)
                 {
@@ -934,7 +931,7 @@ public class Graphics
 
         MessageTableAdapter messageTA = new MessageTableAdapter();
         MessageDataTable messages = messageTA.FillByGroupID(groupControl[0].ID);
-        MessageDataRow messageOne = (MessageDataRow)messages.Rows[0];
+        MessageDataRow messageOne = messages[0];
 
         _textBox.Text = messageOne.Text.Replace("(PATIENT)", _patientName);
         _mainForm.Refresh();
