@@ -495,14 +495,14 @@ public class Graphics
     {
         int totalHeightFromPrevControls = 0;
 
-        MessageDataRow rowOne = glucoseMessages[0];
+        MessageDataRow timeMessage = glucoseMessages[0];
         _currentMessage = glucoseMessages[1];
 
         //INITIALIZE CONTROLS
         TextBox timeText = new TextBox();
         timeText.Size = new Size(_manualInputPanel.Width, 100);
         timeText.Location = new Point(0, totalHeightFromPrevControls);
-        timeText.Text = rowOne.Text.Replace("(PATIENT)", _patientName);
+        timeText.Text = timeMessage.Text.Replace("(PATIENT)", _patientName);
         timeText.Name = "GLUCOSE_TIME_MESSAGE";
         timeText.Font= new Font("Times New Roman", 15);
         timeText.ReadOnly = true;
@@ -515,12 +515,12 @@ public class Graphics
         // picker height.
         totalHeightFromPrevControls += timeText.Height;
 
-        DateTimePicker dayPicker = new DateTimePicker();
-        dayPicker.Size= new Size(_manualInputPanel.Width+20,60);
-        dayPicker.Location = new Point(0, totalHeightFromPrevControls);
-        dayPicker.Format = DateTimePickerFormat.Time;
-        dayPicker.Font = new Font("Times New Roman", 15);
-        totalHeightFromPrevControls += dayPicker.Height;
+        DateTimePicker timePicker = new DateTimePicker();
+        timePicker.Size= new Size(_manualInputPanel.Width+20,60);
+        timePicker.Location = new Point(0, totalHeightFromPrevControls);
+        timePicker.Format = DateTimePickerFormat.Time;
+        timePicker.Font = new Font("Times New Roman", 15);
+        totalHeightFromPrevControls += timePicker.Height;
 
         TextBox glucoseText = new TextBox();
         glucoseText.Size = new Size(_manualInputPanel.Width, 100);
@@ -552,14 +552,14 @@ public class Graphics
         submitButton.Text = "Submit";
         // The button name carries row 0's ID. The submit handler uses it to compare row 0's link
         // with row 1's link.
-        submitButton.Name = rowOne.ID.ToString();
+        submitButton.Name = timeMessage.ID.ToString();
         submitButton.Size = new Size((int) (_manualInputPanel.Width*.75), 60);
         submitButton.BackColor = Color.White;
         submitButton.Location = new Point((int) (_manualInputPanel.Width / 8.0), totalHeightFromPrevControls + 20);
         submitButton.Click += new EventHandler(glucoseEnteredButtonEvent);
 
         _manualInputPanel.Controls.Add(timeText);
-        _manualInputPanel.Controls.Add(dayPicker);
+        _manualInputPanel.Controls.Add(timePicker);
         _manualInputPanel.Controls.Add(glucoseText);
         _manualInputPanel.Controls.Add(glucoseReading);
         _manualInputPanel.Controls.Add(submitButton);
