@@ -35,8 +35,7 @@ namespace DataAccess.DataTables
 
         public ConfigurationDataRow GetNewRow()
         {
-            ConfigurationDataRow row = ((ConfigurationDataRow)(NewRow()));
-            return row;
+            return (ConfigurationDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

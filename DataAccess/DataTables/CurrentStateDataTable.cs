@@ -33,8 +33,7 @@ namespace DataAccess.DataTables
 
         public CurrentStateDataRow GetNewRow()
         {
-            CurrentStateDataRow row = ((CurrentStateDataRow)(NewRow()));
-            return row;
+            return (CurrentStateDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

@@ -34,8 +34,7 @@ namespace DataAccess.DataTables
         }
         public ExerciseDataRow GetNewRow()
         {
-            ExerciseDataRow row = (ExerciseDataRow)NewRow();
-            return row;
+            return (ExerciseDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

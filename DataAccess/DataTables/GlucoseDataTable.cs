@@ -36,8 +36,7 @@ namespace DataAccess.DataTables
         }
         public GlucoseDataRow GetNewRow()
         {
-            GlucoseDataRow row = (GlucoseDataRow)NewRow();
-            return row;
+            return (GlucoseDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

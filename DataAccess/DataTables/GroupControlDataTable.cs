@@ -34,8 +34,7 @@ namespace DataAccess.DataTables
         }
         public GroupControlDataRow GetNewRow()
         {
-            GroupControlDataRow row = (GroupControlDataRow)NewRow();
-            return row;
+            return (GroupControlDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

@@ -35,8 +35,7 @@ namespace DataAccess.DataTables
 
         public MessageDataRow GetNewRow()
         {
-            MessageDataRow row = ((MessageDataRow)(NewRow()));
-            return row;
+            return (MessageDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()

@@ -36,8 +36,7 @@ namespace DataAccess.DataTables
         }
         public MessageLinkDataRow GetNewRow()
         {
-            MessageLinkDataRow row = (MessageLinkDataRow)NewRow();
-            return row;
+            return (MessageLinkDataRow)NewRow();
         }
 
         protected override System.Type GetRowType()
