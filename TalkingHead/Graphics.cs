@@ -292,14 +292,23 @@ public class Graphics
     }
 
     /// <summary>
+    /// Disposes the input panel's controls, which also takes each one out of the panel, so a scene
+    /// change leaves no window handles behind.
+    /// </summary>
+    private void disposeInputControls()
+    {
+        while (_manualInputPanel.Controls.Count > 0)
+            _manualInputPanel.Controls[0].Dispose();
+    }
+
+    /// <summary>
     /// This follows the link from the current message to its child group and acts on that group's
     /// Entry code. It saves the current message as in progress before moving on, so a close from
     /// here resumes at the parent message.
     /// </summary>
     public void loadNextScene()
     {
-        while (_manualInputPanel.Controls.Count > 0)
-            _manualInputPanel.Controls[0].Dispose();
+        disposeInputControls();
         MessageLinkTableAdapter messageLinkTA = new MessageLinkTableAdapter();
         MessageLinkDataRow messageLink = messageLinkTA.FillByParent(_currentMessage.ID);
 
@@ -392,8 +401,7 @@ public class Graphics
     /// </summary>
     public void loadContinuedMessage()
     {
-        while (_manualInputPanel.Controls.Count > 0)
-            _manualInputPanel.Controls[0].Dispose();
+        disposeInputControls();
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataRow groupControl = groupControlTA.FillByID(_currentMessage.GroupID);
 
@@ -646,8 +654,7 @@ public class Graphics
     /// </summary>
     public void playIntroScript()
     {
-        while (_manualInputPanel.Controls.Count > 0)
-            _manualInputPanel.Controls[0].Dispose();
+        disposeInputControls();
 
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataTable groupControl = groupControlTA.FillByEntry(10);
@@ -774,8 +781,7 @@ public class Graphics
                     _currentMessage = new MessageTableAdapter().FillByID(int.Parse(((Button) sender).Name));
                 }
 
-                while (_manualInputPanel.Controls.Count > 0)
-                    _manualInputPanel.Controls[0].Dispose();
+                disposeInputControls();
                 MessageLinkDataRow messageLink = messageLinkTA.FillByParent(_currentMessage.ID);
 
                 GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
@@ -923,8 +929,7 @@ public class Graphics
 
     public void askForPhysicianNumber()
     {
-        while (_manualInputPanel.Controls.Count > 0)
-            _manualInputPanel.Controls[0].Dispose();
+        disposeInputControls();
 
         GroupControlTableAdapter groupControlTA = new GroupControlTableAdapter();
         GroupControlDataTable groupControl = groupControlTA.FillByEntry(11);
